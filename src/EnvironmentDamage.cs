@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class EnvironmentDamage : MonoBehaviour {
+
+    int i;
+
+    public float damage = 0.5f;
+    bool on;
+
+    public bool damaging;
+
+    public GameObject steam_Damage;
+
+	// Use this for initialization
+	void Start () {
+    
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        // While damaging, the collider flips every frame for 60 frames, so it is live on alternate
+        // frames. It then resets, and setting damaging again restarts the burst.
+        if (damaging && i < 60) {
+            i++;
+            on = !on;
+            steam_Damage.GetComponent<Animator>().SetTrigger("damage");
+        } else {
+            i = 0;
+            damaging = false;
+            on = false;
+        }
+
+        GetComponent<Collider2D>().enabled = on;
+    }
+
+    void OnTriggerEnter2D(Collider2D collision){
+        
+		if (collision.gameObject.layer == 9){
+            collision.transform.root.gameObject.GetComponent<PlayController>().doDamage(damage);
+        }
+    }
+}
