@@ -61,10 +61,11 @@ namespace UnityEngine
         public AudioClip clip;
         public float pitch = 1, volume = 1;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
+        /// <summary>The last one-shot, heard until Stop; isPlaying is only the clip's, as in the engine.</summary>
+        public AudioClip oneShot { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip shot, float volumeScale = 1f) { lastOneShot = shot; }
+        public void Stop() { isPlaying = false; oneShot = null; }
+        public void PlayOneShot(AudioClip shot, float volumeScale = 1f) { oneShot = shot; }
     }
 
     public static class AudioListener

@@ -115,7 +115,8 @@ namespace UnityEngine
             objects.Add(go);
             if (hold > 0) { go.held = true; pendingAwake.Add(go); }
         }
-        internal static IEnumerable<GameObject> Live() { return objects.Where(g => g.live); }
+        /// <summary>Every object in the loaded scenes, kept ones included; assets are not.</summary>
+        public static IEnumerable<GameObject> Objects() { return objects.Where(g => g.live).ToList(); }
         static IEnumerable<MonoBehaviour> Scripts()
         {
             return objects.ToList().Where(g => g.live).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList());
@@ -226,7 +227,7 @@ namespace UnityEngine
                 if (f.GetValue(c) != null || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 if (f.FieldType == typeof(string)) f.SetValue(c, "");
                 else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                else if (f.FieldType.IsSerializable && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                else if ((f.FieldType.Attributes & TypeAttributes.Serializable) != 0 && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
                     f.SetValue(c, Activator.CreateInstance(f.FieldType));
             }
         }

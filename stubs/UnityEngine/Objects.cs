@@ -73,14 +73,21 @@ namespace UnityEngine
         }
         internal bool live { get { return !destroyed && !asset && !held; } }
 
+        void CheckAlive()
+        {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+        }
+
         public void SetActive(bool value)
         {
+            CheckAlive();
             if (active == value) return;
             active = value;
             Engine.Refresh(this, !value);
         }
 
-        public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+        public T GetComponent<T>() { CheckAlive(); return components.OfType<T>().FirstOrDefault(); }
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
@@ -101,14 +108,19 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Engine.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            return Engine.Objects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
-            return Engine.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+            return Engine.Objects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Component : Object
