@@ -47,6 +47,7 @@ public class Timer : MonoBehaviour {
     void Awake() {
         controller = GameController.controller;
         timer = this;
+        source = GetComponent<AudioSource>();
         minutes = controller.timeMinutes;
         // While minutes is above this value the start countdown shows. Once the first rollover
         // drops minutes to it, the match clock takes over.
