@@ -140,11 +140,9 @@ public class Graphics_menu : MonoBehaviour {
         }
     }
     void resolutionUpdate () {
-        // Only index 0 plays the cog sound, and it plays on every frame while selected.
         if (resolutionLevel.value == 0) {
             Screen.SetResolution (1280, 720, isFullScreen);
             resolutionLabel.text = "1280x720";
-            AudioManager.instance.PlaySingle (AudioManager.instance.cogSpin);
         }
         else if (resolutionLevel.value == 1) {
             Screen.SetResolution (1360, 768, isFullScreen);
