@@ -801,11 +801,11 @@ public class GameController : MonoBehaviour
         if (level == 1 && level != 2)
         {
             float scrapAmount;
-            // At level 1 a full bar means 60 scrap, and the ready markers show only when the fill
-            // equals 0.5 exactly, which is at exactly 30 scrap.
+            // At level 1 a full bar means 60 scrap, and the level-up becomes ready from 30 scrap
+            // (0.5 fill) upward.
             scrapAmount = (scrapCount / 60);
             scrapUI[player].fillAmount = scrapAmount;
-            if (scrapAmount == .5)
+            if (scrapAmount >= .5)
             {
                 meterFull[player].enabled = true;
                 trigger[player].enabled = true;
@@ -1069,7 +1069,8 @@ public class GameController : MonoBehaviour
         game.Chars = new GameSetup.Character[4];
         Application.LoadLevel("menu");
 
-        pauseGame(pausedPlayer);
+        // From the results the game is not paused, and pauseGame would pause it.
+        if (gamePaused) pauseGame(pausedPlayer);
         audioManager.stopMusic();
     }
 
