@@ -227,7 +227,7 @@ namespace UnityEngine
                 if (f.GetValue(c) != null || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
                 if (f.FieldType == typeof(string)) f.SetValue(c, "");
                 else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                else if ((f.FieldType.Attributes & TypeAttributes.Serializable) != 0 && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                else if (f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
                     f.SetValue(c, Activator.CreateInstance(f.FieldType));
             }
         }
