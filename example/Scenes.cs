@@ -310,10 +310,10 @@ namespace Host
             var hill = Obj("KingOfTheHill");
             for (int i = 1; i <= 3; i++)
             {
-                var platform = Obj("platform" + i, hill);
-                platform.AddComponent<ParticleSystem>();
-                platform.AddComponent<BoxCollider2D>();
-                Obj("glow", platform).AddComponent<ParticleSystem>();
+                var platform = Obj("platform" + i, hill, false);
+                platform.AddComponent<ParticleSystem>().enableEmission = false;
+                platform.AddComponent<BoxCollider2D>().enabled = false;
+                Obj("glow", platform).AddComponent<ParticleSystem>().enableEmission = false;
             }
             hill.AddComponent<KingOfTheHill>().numPlatforms = 3;
 

@@ -40,7 +40,11 @@ namespace Game.Tests
         public static GameObject Obj(string name) { return Runner.Find(name); }
         public static T Get<T>(string name) { return Obj(name).GetComponent<T>(); }
         public static string Text(string name) { return Get<Text>(name).text; }
-        public static bool Shown(string name) { return Engine.Objects().Any(g => g.name == name && g.activeInHierarchy); }
+        public static bool Shown(string path)
+        {
+            try { return Runner.Find(path) != null; }
+            catch (ArgumentException) { return false; }
+        }
         public static string Selected { get { return UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name; } }
         public static PlayController Fighter(int number) { return Get<PlayController>("P" + number); }
 
