@@ -67,8 +67,7 @@ namespace Game.Tests
         public void Job12_StageSelectLoadsBehindTheLoadingScreenAndStartsOnJump()
         {
             using var play = new Play();
-            play.ToMenu();
-            play.Do("click playButton\nclick singleButton\nclick select\nwait 0.1\npress Pause_P1\npress Jump_P1\npress Pause_P1\nwait 0.1");
+            play.ToLevelSelect();
             Assert.Equal("stage1", Selected);
             play.Tap("Horizontal_P1", 1);
             Assert.Equal("stage2", Selected);
@@ -88,8 +87,7 @@ namespace Game.Tests
             Assert.Equal("converyerBelt", Scene);
 
             using var debug = new Play();
-            debug.ToMenu();
-            debug.Do("click playButton\nclick singleButton\nclick select\nwait 0.1\npress Pause_P1\npress Jump_P1\npress Pause_P1\nwait 0.1");
+            debug.ToLevelSelect();
             debug.Do("click \"Load Scene 5\"");
             Assert.Equal("Factory_final", Scene);
         }
@@ -122,7 +120,8 @@ namespace Game.Tests
 
             using var king = new Play();
             king.StartMatch("multiButton");
-            Assert.Equal(4, UnityAnalytics.Events.Single(e => e.Key == "preGameKOH").Value["Time"] is int t ? t + 3 : 0);
+            var hill = UnityAnalytics.Events.Single(e => e.Key == "preGameKOH").Value;
+            Assert.Equal(("Single", 1, 1, 2), (hill["Mode"], hill["Time"], hill["Human Players"], hill["Number Players"]));
         }
 
         [Fact]
@@ -381,7 +380,8 @@ namespace Game.Tests
             play.Do("wait 4.1");
             Assert.Equal("ScoreScreen", Scene);
             Assert.Equal(("1st", "2nd"), (Text("playerPlace1"), Text("playerPlace2")));
-            Assert.Equal(((2 * 500 + 200 * 10).ToString(), (250 - 300 < 0 ? 0 : 0).ToString()), (Text("playerScore1"), Text("playerScore2")));
+            // Player 2's 250 for its hit, less 150 for each of two deaths, stops at 0.
+            Assert.Equal(((2 * 500 + 200 * 10).ToString(), "0"), (Text("playerScore1"), Text("playerScore2")));
             Assert.Equal(("2", "2"), (Text("playerKillCount1"), Text("playerDeathCount2")));
             Assert.True(Get<Image>("sparkleEffect1").enabled && !Get<Image>("sparkleEffect2").enabled);
             Assert.Equal(2, UnityAnalytics.Events.Count(e => e.Key == "gameOver"));

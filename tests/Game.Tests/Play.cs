@@ -50,6 +50,13 @@ namespace Game.Tests
 
         public void ToMenu() { Do("wait 5\npress Jump_P1"); }
 
+        /// <summary>A VS match with the default settings, player 1 ready, at stage select.</summary>
+        public void ToLevelSelect()
+        {
+            ToMenu();
+            Do("click playButton\nclick singleButton\nclick select\nwait 0.1\npress Pause_P1\npress Jump_P1\npress Pause_P1\nwait 0.1");
+        }
+
         /// <summary>
         /// From the title to a match: the mode button, the settings as steps right on each list
         /// (mode, lives, time, bots), the humans joining and locking in, then the first stage,
