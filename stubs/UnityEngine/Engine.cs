@@ -37,7 +37,7 @@ namespace UnityEngine
             Time.timeScale = 1; Time.deltaTime = 0;
             Input.Clear(); Screen.Reset(); QualitySettings.level = 5; Cursor.visible = true;
             AudioListener.pause = false; AudioListener.volume = 1;
-            UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject = null;
+            UnityEngine.EventSystems.EventSystem.current.Reset();
             GUI.clicked = null;
             Random.InitState(0);
             foreach (var type in gameAssemblies.SelectMany(a => a.GetTypes()))

@@ -90,6 +90,12 @@ namespace UnityEngine.EventSystems
         public GameObject currentSelectedGameObject;
         readonly Dictionary<string, float> lastAxis = new Dictionary<string, float>();
 
+        internal void Reset()
+        {
+            currentSelectedGameObject = null;
+            lastAxis.Clear();
+        }
+
         internal void Process()
         {
             var selected = currentSelectedGameObject;
