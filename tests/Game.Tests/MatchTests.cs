@@ -85,6 +85,7 @@ namespace Game.Tests
             Assert.True(Shown("loadedText"));
             play.Do("press Jump_P1");
             Assert.Equal("converyerBelt", Scene);
+            Assert.True(AudioManager.instance.conveyerMusic.isPlaying && !AudioManager.instance.menuMusic.isPlaying);
 
             using var debug = new Play();
             debug.ToLevelSelect();
@@ -385,6 +386,7 @@ namespace Game.Tests
             Assert.Equal(("2", "2"), (Text("playerKillCount1"), Text("playerDeathCount2")));
             Assert.True(Get<Image>("sparkleEffect1").enabled && !Get<Image>("sparkleEffect2").enabled);
             Assert.Equal(2, UnityAnalytics.Events.Count(e => e.Key == "gameOver"));
+            Assert.True(AudioManager.instance.menuMusic.isPlaying && !AudioManager.instance.factoryMusic.isPlaying);
             play.Do("click rematchButton");
             Assert.Equal("ScoreScreen", Scene);
             play.Do("press Jump_P2\nclick rematchButton\nwait 3.1");
