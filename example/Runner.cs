@@ -14,16 +14,16 @@ namespace Host
 {
     public class Runner
     {
-        public readonly List<string> Printed = new List<string>();
         readonly Action<string> echo;
 
-        public Runner(Action<string> echo = null) { this.echo = echo; }
+        /// <summary>The host prints through echo; without one it is silent.</summary>
+        public Runner(Action<string> echo = null) { this.echo = echo ?? (line => { }); }
 
         /// <summary>Starts the game at Title_screen.</summary>
         public void Start(string dataPath)
         {
             Engine.Reset(typeof(GameController).Assembly);
-            Engine.Output = line => { Printed.Add(line); echo?.Invoke(line); };
+            Engine.Output = echo;
             Application.persistentDataPath = dataPath;
             Scenes.Register();
             Engine.Boot("Title_screen");

@@ -10,12 +10,7 @@ namespace Host
 {
     static class Scenes
     {
-        public static readonly string[] BuildList =
-        {
-            "Title_screen", "menu", "CharSelect_menu", "LevelSelect", "Factory_final",
-            "converyerBelt", "Practice", "ScoreScreen", "Credits",
-        };
-
+        /// <summary>The build list, in the order of its indices.</summary>
         public static void Register()
         {
             Engine.AddScene("Title_screen", Title);

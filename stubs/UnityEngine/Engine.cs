@@ -15,7 +15,7 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
         public static readonly List<string> Errors = new List<string>();
         public static bool QuitRequested;
-        public static int FrameCount;
+        internal static int FrameCount;
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<GameObject> pendingAwake = new List<GameObject>();
@@ -48,7 +48,7 @@ namespace UnityEngine
 
         // ---- scenes ----
         public static void AddScene(string name, Action builder) { buildList.Add(new KeyValuePair<string, Action>(name, builder)); }
-        public static int SceneIndex(string name) { return buildList.FindIndex(s => s.Key == name); }
+        static int SceneIndex(string name) { return buildList.FindIndex(s => s.Key == name); }
         internal static string SceneName(int index) { return index >= 0 && index < buildList.Count ? buildList[index].Key : ""; }
 
         /// <summary>Loads the first scene as the player starts: no OnLevelWasLoaded for it.</summary>
@@ -81,7 +81,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs a builder; no script it makes gets Awake until the whole of it is made.</summary>
-        public static void Build(Action builder)
+        internal static void Build(Action builder)
         {
             hold++;
             try { builder(); }
@@ -234,7 +234,7 @@ namespace UnityEngine
 
         // ---- messages ----
         /// <summary>Calls the script's method of that name, private ones included, as the engine does.</summary>
-        public static object Send(MonoBehaviour b, string message, params object[] args)
+        internal static object Send(MonoBehaviour b, string message, params object[] args)
         {
             string key = b.GetType().FullName + "." + message + "/" + args.Length;
             if (!methods.TryGetValue(key, out var method))

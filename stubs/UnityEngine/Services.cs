@@ -63,8 +63,8 @@ namespace UnityEngine
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static Texture2D texture { get; private set; }
-        public static void SetCursor(Texture2D tex, Vector2 hotspot, CursorMode mode) { texture = tex; }
+        // Nothing is drawn, so there is no cursor image to change.
+        public static void SetCursor(Texture2D tex, Vector2 hotspot, CursorMode mode) { }
     }
 
     /// <summary>Six quality levels, 0 to 5.</summary>

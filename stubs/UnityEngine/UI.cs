@@ -25,7 +25,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        public bool interactable = true;
         public void Select() { EventSystem.current.currentSelectedGameObject = gameObject; }
     }
 
@@ -50,14 +49,14 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         float current;
-        public float minValue = 0, maxValue = 1;
+        public float maxValue = 1;
         public bool wholeNumbers;
         public float value
         {
             get { return current; }
             set
             {
-                float v = value < minValue ? minValue : value > maxValue ? maxValue : value;
+                float v = value < 0 ? 0 : value > maxValue ? maxValue : value;
                 current = wholeNumbers ? Mathf.Round(v) : v;
             }
         }
@@ -101,7 +100,7 @@ namespace UnityEngine.EventSystems
             var selected = currentSelectedGameObject;
             bool usable = selected != null && selected.activeInHierarchy;
             var button = usable ? selected.GetComponent<UI.Button>() : null;
-            if (button != null && button.enabled && button.interactable && Input.GetButtonDown("Submit")) button.onClick.Invoke();
+            if (button != null && button.enabled && Input.GetButtonDown("Submit")) button.onClick.Invoke();
             var slider = usable ? selected.GetComponent<UI.Slider>() : null;
             for (int i = 1; i <= 4; i++)
             {
@@ -110,7 +109,7 @@ namespace UnityEngine.EventSystems
                 lastAxis.TryGetValue(axis, out float before);
                 lastAxis[axis] = h;
                 if (slider != null && slider.enabled && (h == 1 || h == -1) && h != before)
-                    slider.value += h * (slider.wholeNumbers ? 1 : (slider.maxValue - slider.minValue) / 10);
+                    slider.value += h * (slider.wholeNumbers ? 1 : slider.maxValue / 10);
             }
         }
     }
