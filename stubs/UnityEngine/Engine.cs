@@ -125,11 +125,10 @@ namespace UnityEngine
         /// <summary>Sends Awake, OnEnable and OnDisable as the object's and script's state asks.</summary>
         internal static void Refresh(Behaviour b)
         {
-            var m = b as MonoBehaviour;
-            if (m == null || !b.gameObject.live && !b.destroyed) return;
+            if (!(b is MonoBehaviour m) || !b.gameObject.live && !b.destroyed) return;
             bool active = !b.destroyed && b.gameObject.activeInHierarchy;
             if (active && !m.awoken) { m.awoken = true; Send(m, "Awake"); }
-            bool run = active && b.enabled && !b.destroyed && m.awoken;
+            bool run = active && b.enabled;
             if (run && !m.running) { m.running = true; Send(m, "OnEnable"); }
             else if (!run && m.running) { m.running = false; Send(m, "OnDisable"); }
         }
