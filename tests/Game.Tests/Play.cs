@@ -18,14 +18,18 @@ namespace Game.Tests
 
         public Play()
         {
+            // A game that the same test played before this one printed no exception either.
+            Assert.Empty(Engine.Errors);
             Directory.CreateDirectory(dir);
             Host.Start(dir);
         }
 
         public void Dispose()
         {
-            Assert.Empty(Engine.Errors);
+            var printed = Engine.Errors.ToList();
+            Engine.Errors.Clear();
             Directory.Delete(dir, true);
+            Assert.Empty(printed);
         }
 
         public void Do(string commands) { Host.Do(commands); }
