@@ -30,20 +30,17 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public static void Destroy(Object o) { Engine.Destroy(o); }
-        public static void DontDestroyOnLoad(Object o)
-        {
-            GameObject go = o as GameObject ?? ((Component)o).gameObject;
-            go.transform.root.gameObject.keep = true;
-        }
+        /// <summary>The object itself, or the object that holds the component.</summary>
+        static GameObject Holder(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
+
+        public static void DontDestroyOnLoad(Object o) { Holder(o).transform.root.gameObject.keep = true; }
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            return Engine.Copy(original, source, source.transform.position);
+            return Instantiate(original, Holder(original).transform.position, Quaternion.identity);
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            return Engine.Copy(original, source, position);
+            return Engine.Copy(original, Holder(original), position);
         }
     }
 
