@@ -324,20 +324,13 @@ namespace Game.Tests
 
             using var last = new Play();
             last.StartMatch();
-            last.Hit(1, 2, 4);
-            last.Do("wait 3.5");
-            last.Hit(1, 2, 4);
-            last.Do("wait 4.1");
+            last.KnockOutTwice(1, 2);
+            last.Do("wait 0.6");
             Assert.Equal("ScoreScreen", Scene);
 
             using var teams = new Play();
             teams.StartMatch(mode: 2);
-            for (int round = 0; round < 2; round++)
-            {
-                teams.Hit(1, 2, 4);
-                teams.Hit(1, 4, 4);
-                teams.Do("wait 3.5");
-            }
+            teams.KnockOutTwice(1, 2, 4);
             Assert.True(Get<Text>("gameOver").enabled);
             Assert.True(Shown("afterSuper2"));
             Assert.False(Get<AudioSource>("Timer").isPlaying);
@@ -399,12 +392,7 @@ namespace Game.Tests
 
             using var teams = new Play();
             teams.StartMatch(mode: 2);
-            for (int round = 0; round < 2; round++)
-            {
-                teams.Hit(2, 1, 4);
-                teams.Hit(2, 3, 4);
-                teams.Do("wait 3.5");
-            }
+            teams.KnockOutTwice(2, 1, 3);
             teams.Do("wait 1");
             Assert.True(Shown("teamResultsCanvas") && !Shown("resultsCanvas"));
             Assert.Equal(("Defeat", "Victory!"), (Text("teamPlace1"), Text("teamPlace2")));
@@ -414,10 +402,8 @@ namespace Game.Tests
 
             using var menu = new Play();
             menu.StartMatch(lives: 0);
-            menu.Hit(1, 2, 4);
-            menu.Do("wait 3.5");
-            menu.Hit(1, 2, 4);
-            menu.Do("wait 4.1\npress Jump_P1\nclick menuButton");
+            menu.KnockOutTwice(1, 2);
+            menu.Do("wait 0.6\npress Jump_P1\nclick menuButton");
             Assert.Equal("menu", Scene);
             Assert.Equal(1f, Time.timeScale);
         }

@@ -87,6 +87,19 @@ namespace Game.Tests
             Do("press Pause_P1\nwait 0.1\nclick stage" + stage + "\nwait 3.1\npress Jump_P1\nwait 3.1");
         }
 
+        /// <summary>
+        /// With one life each, the attacker knocks every target out twice, waiting out each
+        /// respawn, which puts the targets out of the match.
+        /// </summary>
+        public void KnockOutTwice(int attacker, params int[] targets)
+        {
+            for (int round = 0; round < 2; round++)
+            {
+                foreach (int target in targets) Hit(attacker, target, 4);
+                Do("wait 3.5");
+            }
+        }
+
         /// <summary>The fighter's hitbox meets another fighter, as many times as asked.</summary>
         public void Hit(int attacker, int target, int times = 1)
         {
