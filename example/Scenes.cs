@@ -302,7 +302,9 @@ namespace Host
                 Engine.AddResource("Supers/" + i, movie);
             }
 
+            // The platforms' colliders report to the hill through its Rigidbody2D.
             var hill = Obj("KingOfTheHill");
+            hill.AddComponent<Rigidbody2D>().isKinematic = true;
             for (int i = 1; i <= 3; i++)
             {
                 var platform = Obj("platform" + i, hill, false);

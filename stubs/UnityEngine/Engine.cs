@@ -286,25 +286,34 @@ namespace UnityEngine
         }
 
         // ---- frames ----
-        /// <summary>One frame: Start, FixedUpdate (unless time is stopped), UI, Update, coroutines,
-        /// OnGUI, then the end of the frame: destroys and scene loads.</summary>
+        /// <summary>One frame: Start, FixedUpdate (unless time is stopped), UI, Start for what the UI
+        /// turned on, Update, coroutines, OnGUI, then the end of the frame: destroys and scene loads.
+        /// A script gets no FixedUpdate, Update or OnGUI before its Start.</summary>
         public static void Frame()
         {
             FrameCount++;
             Time.deltaTime = FrameSeconds * Time.timeScale;
             time += Time.deltaTime;
             var scripts = Scripts().ToList();
-            foreach (var b in scripts)
-                if (b.running && !b.started) { b.started = true; Send(b, "Start"); }
-            if (Time.timeScale > 0)
-                foreach (var b in scripts) if (b.running) Send(b, "FixedUpdate");
+            void SendToStarted(string message)
+            {
+                foreach (var b in scripts) if (b.running && b.started) Send(b, message);
+            }
+            void StartNew()
+            {
+                foreach (var b in scripts)
+                    if (b.running && !b.started) { b.started = true; Send(b, "Start"); }
+            }
+            StartNew();
+            if (Time.timeScale > 0) SendToStarted("FixedUpdate");
             UnityEngine.EventSystems.EventSystem.current.Process();
-            foreach (var b in scripts) if (b.running) Send(b, "Update");
+            StartNew();
+            SendToStarted("Update");
             foreach (var b in scripts)
                 foreach (var c in b.coroutines.ToList())
                     if (!b.destroyed && b.gameObject.activeInHierarchy && Ready(c)) Step(c);
             GUI.drawn.Clear();
-            foreach (var b in scripts) if (b.running) Send(b, "OnGUI");
+            SendToStarted("OnGUI");
             EndOfFrame();
         }
 
@@ -343,11 +352,21 @@ namespace UnityEngine
             var c3 = go.GetComponent<Collider>();
             return go.live && go.activeInHierarchy && (c2 == null || c2.enabled) && (c3 == null || c3.enabled);
         }
+        /// <summary>The nearest object from this one up that holds a Rigidbody2D, or null.</summary>
+        static GameObject Body(Transform t)
+        {
+            while (t != null && t.gameObject.GetComponent<Rigidbody2D>() == null) t = t.parent;
+            return t?.gameObject;
+        }
         static void Tell(GameObject self, GameObject other, bool begins)
         {
             var collider2D = other.GetComponent<Collider2D>();
             var collider = other.GetComponent<Collider>();
-            foreach (var s in self.components.OfType<MonoBehaviour>().ToList())
+            var scripts = self.components.OfType<MonoBehaviour>().ToList();
+            // A collider on a child of an object with a Rigidbody2D reports to that object too.
+            var body = self.GetComponent<Collider2D>() == null ? null : Body(self.transform);
+            if (body != null && body != self) scripts.AddRange(body.components.OfType<MonoBehaviour>());
+            foreach (var s in scripts)
             {
                 if (begins)
                 {

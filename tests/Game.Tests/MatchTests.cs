@@ -346,20 +346,27 @@ namespace Game.Tests
             Assert.True(Game.king);
             var live = Engine.Objects().Where(g => g.name.StartsWith("platform") && g.GetComponent<BoxCollider2D>().enabled).ToList();
             Assert.Single(live);
-            Assert.NotEqual("platform1", live[0].name);
-            play.Do("touch KingOfTheHill P1\nwait 3");
+            string platform = live[0].name;
+            Assert.NotEqual("platform1", platform);
+            play.Do($"touch {platform} P1\nwait 3");
             Assert.True(Shown("P1/KOH"));
             Assert.InRange(Game.kingPoints[0], 2, 3);
             Assert.Equal("+100", Get<Text>("Player1HUD/hudScore(Clone)").text);
-            play.Do("part KingOfTheHill P1\nwait 2");
+            play.Do($"part {platform} P1\nwait 2");
             Assert.False(Shown("P1/KOH"));
             float points = Game.kingPoints[0];
-            play.Do("touch KingOfTheHill P1\nwait 30");
+            play.Do($"touch {platform} P1\nwait 26");
             Assert.False(Shown("P1/KOH"));
             Assert.False(live[0].GetComponent<BoxCollider2D>().enabled);
-            play.Do("wait 3.2");
-            Assert.False(Shown(live[0].name));
             Assert.InRange(Game.kingPoints[0], points + 24, points + 26);
+
+            // The faded platform scores nothing in the gap before the next one comes.
+            points = Game.kingPoints[0];
+            play.Do($"touch {platform} P1\nwait 1.5");
+            Assert.Equal(points, Game.kingPoints[0]);
+            play.Do("wait 3.2");
+            Assert.False(Shown(platform));
+            Assert.Single(Engine.Objects(), g => g.name.StartsWith("platform") && g.GetComponent<BoxCollider2D>().enabled);
         }
 
         [Fact]

@@ -63,22 +63,25 @@ namespace Game.Tests
             play.ToMenu();
             play.Do("click optionsButton");
             Assert.Equal("graphicsButton", Selected);
-            play.Tap("Vertical_P1", 1, 3);
-            Assert.Equal("trackingButton", Selected);
-            play.Tap("Vertical_P1", -1, 5);
+            play.Tap("Vertical_P1", -1, 3);
             Assert.Equal("creditsButton", Selected);
+            play.Tap("Vertical_P1", 1, 5);
+            Assert.Equal("trackingButton", Selected);
 
+            // Each window opens from the stick and Submit, and gets Start before its first Update.
             foreach (var (entry, window) in new[] { ("trackingButton", "Tracking_menu"), ("controlsButton", "Controller"), ("graphicsButton", "Graphics_menu"), ("audioButton", "Sound_menu") })
             {
-                play.Do("click " + entry);
+                Assert.Equal(entry, Selected);
+                play.Do("press Submit");
                 Assert.True(Shown(window));
                 Assert.False(Get<Options>("Options").enabled);
                 play.Do("wait 1.1\npress B_P1\nwait 0.1");
                 Assert.False(Shown(window));
                 Assert.True(Get<Options>("Options").enabled);
                 Assert.True(Shown("creditsButton"));
+                play.Tap("Vertical_P1", -1);
             }
-            play.Do("click creditsButton");
+            play.Do("press Submit");
             Assert.Equal("Credits", Scene);
         }
 
@@ -87,12 +90,14 @@ namespace Game.Tests
         {
             using var play = new Play();
             play.ToMenu();
-            play.Do("click optionsButton\nclick trackingButton");
+            play.Do("click optionsButton");
+            play.Tap("Vertical_P1", 1, 2);
+            play.Do("press Submit");
             Assert.Equal("On", Text("trackingSet"));
-            play.Do("click trackingButton");
+            play.Do("press Submit");
             Assert.Equal("Off", Text("trackingSet"));
             Assert.False(GameController.controller.tracking);
-            play.Do("press B_P1\nwait 0.1\nclick trackingButton");
+            play.Do("press B_P1\nwait 0.1\npress Submit");
             Assert.False(Get<Toggle>("trackingMode").isOn);
             play.Do("press B_P1\nwait 0.1\npress B_P1\nwait 0.3");
             play.Do("click playButton\nclick singleButton\nclick select\nwait 0.1");
@@ -122,7 +127,10 @@ namespace Game.Tests
         {
             using var play = new Play();
             play.ToMenu();
-            play.Do("click optionsButton\nclick graphicsButton\nclick graphicsButton");
+            play.Do("click optionsButton\npress Submit");
+            // The window opens on the settings in force.
+            Assert.Equal((5, "1920x1080", true), (QualitySettings.GetQualityLevel(), Screen.width + "x" + Screen.height, Screen.fullScreen));
+            play.Do("press Submit");
             Assert.Equal("qualityLevel", Selected);
             play.Tap("Horizontal_P1", -1, 3);
             Assert.Equal(2, QualitySettings.GetQualityLevel());
