@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Does nothing unless the mode name starts with "King". In that case the platform array and player
-/// slots are never built here.
+/// Outside a mode whose name starts with "King" it only clears controller.king; the platform array
+/// and player slots are then never built here.
 /// </summary>
 public class KingOfTheHill : MonoBehaviour {
 	
@@ -20,9 +20,9 @@ public class KingOfTheHill : MonoBehaviour {
 	void Awake () {
 
 		controller = GameController.controller;
+		controller.king = controller.Mode.StartsWith("King");
 
 		if (controller.Mode.StartsWith("King")){
-			controller.king = true;
 			// numPlatforms must be at least the number of child transforms, or the fill loop runs
 			// past the array.
 			platform = new GameObject[numPlatforms];

@@ -372,8 +372,12 @@ namespace Game.Tests
         [Fact]
         public void Job22_ResultsRankPlayersBreakTiesShowTheTeamAndLeadOn()
         {
+            // A King match first: the VS match after it is scored as VS.
             using var play = new Play();
-            play.StartMatch();
+            play.StartMatch("multiButton");
+            play.KnockOutTwice(1, 2);
+            play.Do("wait 0.6\npress Jump_P1\nclick menuButton\nclick playButton\nclick singleButton\nclick select\nwait 0.1");
+            play.ToStage(1);
             play.Hit(1, 2, 4);
             play.Do("wait 3.5");
             play.Hit(2, 1, 1);
@@ -385,7 +389,8 @@ namespace Game.Tests
             Assert.Equal(((2 * 500 + 200 * 10).ToString(), "0"), (Text("playerScore1"), Text("playerScore2")));
             Assert.Equal(("2", "2"), (Text("playerKillCount1"), Text("playerDeathCount2")));
             Assert.True(Get<Image>("sparkleEffect1").enabled && !Get<Image>("sparkleEffect2").enabled);
-            Assert.Equal(2, UnityAnalytics.Events.Count(e => e.Key == "gameOver"));
+            // One gameOver event a player, for each of the two matches.
+            Assert.Equal(4, UnityAnalytics.Events.Count(e => e.Key == "gameOver"));
             Assert.True(AudioManager.instance.menuMusic.isPlaying && !AudioManager.instance.factoryMusic.isPlaying);
             play.Do("click rematchButton");
             Assert.Equal("ScoreScreen", Scene);
