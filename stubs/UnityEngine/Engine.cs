@@ -291,6 +291,9 @@ namespace UnityEngine
         /// A script gets no FixedUpdate, Update or OnGUI before its Start.</summary>
         public static void Frame()
         {
+            // A contact that the host delivered between frames belongs to the frame before: what
+            // it destroyed is gone before this one starts.
+            DestroyPending();
             FrameCount++;
             Time.deltaTime = FrameSeconds * Time.timeScale;
             time += Time.deltaTime;
@@ -317,10 +320,15 @@ namespace UnityEngine
             EndOfFrame();
         }
 
-        static void EndOfFrame()
+        static void DestroyPending()
         {
             foreach (var o in toDestroy.ToList()) Kill(o);
             toDestroy.Clear();
+        }
+
+        static void EndOfFrame()
+        {
+            DestroyPending();
             var ready = loads.LastOrDefault(op => op.allowSceneActivation);
             if (ready != null)
             {
