@@ -11,7 +11,6 @@ public class PlayController : MonoBehaviour {
     public int playerInt;
     public bool AI;
     public bool facingRight;
-    public int team;
     public GameObject KOH;
     public bool Leveling;
     public int scrapCount;
@@ -22,23 +21,29 @@ public class PlayController : MonoBehaviour {
     int level;
     bool dead;
 
-    void Start () {
+    /// <summary>
+    /// Teams are players 1 and 3 against players 2 and 4. It follows playerInt, so it is right
+    /// from the moment SpawnPlayer sets it, through the spawn wait before Start.
+    /// </summary>
+    public int team {
+        get { return GameController.controller.teams ? playerInt % 2 : playerInt; }
+    }
+
+    // A super can hit the fighter during its spawn wait, before Start.
+    void Awake () {
         controller = GameController.controller;
-        // Teams are players 1 and 3 against players 2 and 4.
-        if (controller.teams) {
-            team = playerInt % 2;
-        } else {
-            team = playerInt;
-        }
         health = 100;
         level = 1;
+    }
+
+    void Start () {
         // Practice keeps player 1's scrap in the controller, where the training counters read it.
         if (controller.Mode == "Practice" && playerInt == 0) {
             scrapCount = controller.scrapCount;
             scrapCountLevel2 = controller.scrapCount2;
         }
         controller.updateHealth(health, playerInt, level, false);
-        controller.updateScrapUI(scrapCount, playerInt, level);
+        updateScrap();
     }
 
     void Update () {
@@ -56,7 +61,7 @@ public class PlayController : MonoBehaviour {
                 StartCoroutine(levelUp());
             } else if (level == 2 && scrapCountLevel2 >= 25 && !controller.superPlaying) {
                 scrapCountLevel2 -= 25;
-                controller.updateScrapUI(scrapCountLevel2, playerInt, level);
+                updateScrap();
                 controller.StartCoroutine(controller.startSuper(gameObject, playerInt, team));
             }
         }
@@ -64,12 +69,14 @@ public class PlayController : MonoBehaviour {
 
     IEnumerator levelUp () {
         Leveling = true;
-        controller.updateScrapUI(scrapCount, playerInt, level);
+        updateScrap();
         yield return new WaitForSeconds(1f);
         Leveling = false;
+        // Level 2 has 150 health, the full bar that updateHealth draws for it.
         level = 2;
+        health = 150;
         controller.updateHealth(health, playerInt, level, false);
-        controller.updateScrapUI(scrapCountLevel2, playerInt, level);
+        updateScrap();
     }
 
     /// <summary>
@@ -84,13 +91,19 @@ public class PlayController : MonoBehaviour {
             controller.damage += damage;
         }
         controller.updateHealth(health, playerInt, level, true);
+        // Every hit knocks scrap loose: a piece for every 10 damage, a part piece rounding up.
+        controller.spawnScrap(gameObject, damage / 10);
         if (health > 0) {
             return false;
         }
         dead = true;
         controller.deaths[playerInt]++;
         controller.SpawnDeath(gameObject);
+        // The scrap held is dropped, and the fighter holds none.
         controller.spawnScrap(gameObject, scrapCount + scrapCountLevel2);
+        scrapCount = 0;
+        scrapCountLevel2 = 0;
+        updateScrap();
         controller.hudMovement(playerInt, health);
         // Lives of -1 are unlimited; otherwise the player is out once deaths pass numLives.
         if (controller.numLives == -1 || controller.deaths[playerInt] <= controller.numLives) {
@@ -105,11 +118,19 @@ public class PlayController : MonoBehaviour {
     public void increaseScrap () {
         if (level == 1) {
             scrapCount++;
-            controller.updateScrapUI(scrapCount, playerInt, level);
         } else {
             scrapCountLevel2++;
-            controller.updateScrapUI(scrapCountLevel2, playerInt, level);
         }
+        updateScrap();
+    }
+
+    /// <summary>
+    /// The meter shows the counter of the current level. In Practice, player 1's counters are the
+    /// controller's at every change, so the training counters show them and a respawn starts
+    /// from them.
+    /// </summary>
+    void updateScrap () {
+        controller.updateScrapUI(level == 1 ? scrapCount : scrapCountLevel2, playerInt, level);
         if (controller.Mode == "Practice" && playerInt == 0) {
             controller.scrapCount = scrapCount;
             controller.scrapCount2 = scrapCountLevel2;

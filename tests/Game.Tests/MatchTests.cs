@@ -13,10 +13,10 @@ namespace Game.Tests
         static Image Hud(int player, string part) { return Get<Image>("Player" + player + "HUD/" + part); }
         static int Count(string name) { return Engine.Objects().Count(g => g.name == name); }
 
-        /// <summary>Every piece of scrap on the floor, once collectable, meets the fighter.</summary>
-        static void PickUp(Play play, int fighter)
+        /// <summary>Pieces of scrap on the floor, once collectable, meet the fighter: all, or the first few.</summary>
+        static void PickUp(Play play, int fighter, int most = int.MaxValue)
         {
-            foreach (var scrap in Engine.Objects().Where(g => g.name == "scrap(Clone)" && g.tag == "scrapPart").ToList())
+            foreach (var scrap in Engine.Objects().Where(g => g.name == "scrap(Clone)" && g.tag == "scrapPart").Take(most).ToList())
                 Engine.Contact(scrap, Obj("P" + fighter), true);
             play.Do("wait 0.02");
         }
@@ -172,7 +172,42 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job15And21_ScrapDropsIsPickedUpFillsTheMeterAndLevelsUpInPractice()
+        public void Job15_HitsKnockScrapLooseWhichIsPickedUpFillsTheMeterAndLevelsUp()
+        {
+            using var play = new Play();
+            play.StartMatch(lives: 9);
+            play.Hit(1, 2);
+            play.Do("wait 0.02");
+            // 25 damage knocks three pieces loose, and the hit shows its score.
+            Assert.Equal(3, Count("scrap(Clone)"));
+            Assert.Equal("+250", Get<Text>("Player1HUD/hudScore(Clone)").text);
+            play.Do("wait 2.1");
+            PickUp(play, 1);
+            Assert.Equal(3, Fighter(1).scrapCount);
+            Assert.Equal(3 / 60f, Hud(1, "ScrapMeter").fillAmount, 3);
+            Assert.False(Hud(1, "sparkle").enabled);
+            play.Do("wait 1.1");
+            Assert.Equal(0, Count("scrap(Clone)"));
+
+            play.KnockOutTwice(1, 2);
+            play.Hit(1, 2, 3);
+            play.Do("wait 2.1");
+            PickUp(play, 1);
+            Assert.Equal(33, Fighter(1).scrapCount);
+            Assert.True(Hud(1, "sparkle").enabled && Hud(1, "Trigger").enabled);
+            play.Do("press Trigger_P1");
+            Assert.True(Fighter(1).Leveling);
+            Assert.Equal(3, Fighter(1).scrapCount);
+            play.Do("wait 1.1");
+            Assert.False(Fighter(1).Leveling);
+            Assert.True(Hud(1, "ProfileL2").enabled && !Hud(1, "Profile").enabled);
+            Assert.Equal((1f, 0f), (Hud(1, "Health").fillAmount, Hud(1, "ScrapMeter").fillAmount));
+            play.Hit(2, 1);
+            Assert.Equal(0.5f + 125 / 300f, Hud(1, "Health").fillAmount, 3);
+        }
+
+        [Fact]
+        public void Job21_PracticeCountersFollowThePickUpsTheSpendAndTheDropAtAKnockOut()
         {
             using var play = new Play();
             play.ToMenu();
@@ -180,44 +215,36 @@ namespace Game.Tests
             Assert.Equal("10", Text("ScrapL1"));
             Assert.Equal(10 / 60f, Hud(1, "ScrapMeter").fillAmount, 3);
             play.Hit(1, 2);
-            play.Do("wait 0.02");
+            play.Do("wait 2.1");
             Assert.Equal("25", Text("Damage"));
-            Assert.Equal("+250", Get<Text>("Player1HUD/hudScore(Clone)").text);
+            PickUp(play, 1);
+            Assert.Equal("13", Text("ScrapL1"));
 
+            // A KO drops the 13 held with the 12 knocked loose; the respawn holds none.
+            play.Do("wait 1.1");
             play.Hit(2, 1, 4);
             play.Do("wait 0.02");
-            Assert.Equal(10, Count("scrap(Clone)"));
+            Assert.Equal(25, Count("scrap(Clone)"));
+            Assert.Equal(("0", 0f), (Text("ScrapL1"), Hud(1, "ScrapMeter").fillAmount));
             play.Do("wait 3.5");
+            Assert.Equal(0, Fighter(1).scrapCount);
+            play.Hit(1, 2, 2);
+            play.Do("wait 2.1");
             PickUp(play, 1);
-            Assert.Equal("20", Text("ScrapL1"));
-            Assert.Equal(20, Fighter(1).scrapCount);
-            Assert.False(Hud(1, "sparkle").enabled);
-            play.Do("wait 1.1");
-            Assert.Equal(0, Count("scrap(Clone)"));
-
-            play.Hit(2, 1, 4);
-            play.Do("wait 3.5");
-            PickUp(play, 1);
-            Assert.Equal(40, Fighter(1).scrapCount);
-            Assert.True(Hud(1, "sparkle").enabled && Hud(1, "Trigger").enabled);
-            play.Do("press Trigger_P1");
-            Assert.True(Fighter(1).Leveling);
-            Assert.Equal(10, Fighter(1).scrapCount);
-            play.Do("wait 1.1");
-            Assert.False(Fighter(1).Leveling);
-            Assert.True(Hud(1, "ProfileL2").enabled && !Hud(1, "Profile").enabled);
-            Assert.Equal(0f, Hud(1, "ScrapMeter").fillAmount);
-            play.Hit(2, 1);
-            Assert.Equal(0.5f + 75 / 300f, Hud(1, "Health").fillAmount, 3);
+            Assert.Equal("31", Text("ScrapL1"));
+            play.Do("press Trigger_P1\nwait 1.1");
+            Assert.Equal(("1", "0"), (Text("ScrapL1"), Text("ScrapL2")));
         }
 
         [Fact]
         public void Job16_ThirtyPiecesFireTheSteamPipesWhichDamageAndBlowScrapOut()
         {
             using var play = new Play();
-            play.StartMatch();
-            Game.spawnScrap(Obj("P2"), 30);
-            play.Do("wait 0.02");
+            play.StartMatch(lives: 9);
+            play.KnockOutTwice(1, 2);
+            play.Hit(1, 2, 2);
+            play.Do("wait 2.1");
+            Assert.Equal(30, Count("scrap(Clone)"));
             for (int i = 0; i < 29; i++) play.Do("touch steamHazard scrap(Clone)\nwait 0.02");
             play.Do("wait 1");
             Assert.Empty(Get<Animator>("pipe1").triggers);
@@ -237,13 +264,13 @@ namespace Game.Tests
         public void Job17And23_SuperZoomsPlaysTheCutsceneHitsOtherTeamsAndTheMusicResumes()
         {
             using var play = new Play();
-            play.StartMatch(mode: 2);
-            Game.spawnScrap(Obj("P2"), 55);
-            play.Do("wait 2.1");
-            var scrap = Engine.Objects().Where(g => g.name == "scrap(Clone)").ToList();
-            foreach (var piece in scrap.Take(30)) Engine.Contact(piece, Obj("P1"), true);
+            play.StartMatch(mode: 2, lives: 9);
+            play.KnockOutTwice(1, 2, 4);
+            play.Hit(1, 2, 4);
+            play.Do("wait 3.5");
+            PickUp(play, 1, 30);
             play.Do("press Trigger_P1\nwait 1.1");
-            foreach (var piece in scrap.Skip(30)) Engine.Contact(piece, Obj("P1"), true);
+            PickUp(play, 1);
             var audio = AudioManager.instance;
             Assert.True(audio.factoryMusic.isPlaying);
             var camera = GameObject.FindWithTag("MainCamera").GetComponent<Camera>();
@@ -256,13 +283,16 @@ namespace Game.Tests
             Assert.True(((MovieTexture)Get<Renderer>("super").material.mainTexture).isPlaying);
             Assert.False(audio.factoryMusic.isPlaying);
             Assert.Equal("superSound2", audio.efxSource.clip.name);
+            // P4 is knocked out in the cutscene; the super still hits it in its spawn wait.
+            play.Hit(1, 4, 4);
+            float score = Game.score[0];
             play.Do("press Trigger_P1\nwait 3");
             Assert.False(Game.superPlaying);
             Assert.True(!Shown("super") && Get<Canvas>("canvasTeam").enabled && Get<Light>("light3").enabled);
             Assert.True(audio.factoryMusic.isPlaying);
-            Assert.Equal(0.5f + 100 / 300f, Hud(1, "Health").fillAmount, 3);
+            Assert.Equal(1f, Hud(1, "Health").fillAmount, 3);
             Assert.Equal(new[] { 0.55f, 1f, 0.55f }, new[] { 2, 3, 4 }.Select(i => (float)System.Math.Round(Hud(i, "Health").fillAmount, 3)));
-            Assert.Equal(180f, Game.score[0]);
+            Assert.Equal(score + 180, Game.score[0]);
             Assert.True(Shown("afterSuper2"));
         }
 
@@ -336,6 +366,20 @@ namespace Game.Tests
             Assert.False(Get<AudioSource>("Timer").isPlaying);
             teams.Do("wait 1");
             Assert.Equal("ScoreScreen", Scene);
+
+            // P3 goes out while P4 respawns: one fighter of each team is left, and the match goes on.
+            using var respawn = new Play();
+            respawn.StartMatch(mode: 2);
+            respawn.KnockOutTwice(1, 2);
+            respawn.Hit(1, 3, 4);
+            respawn.Do("wait 3.5");
+            respawn.Hit(1, 4, 4);
+            respawn.Do("wait 1");
+            respawn.Hit(1, 3, 4);
+            respawn.Do("wait 3.5");
+            Assert.Equal(2, Game.PlayersAlive);
+            Assert.False(Get<Text>("gameOver").enabled);
+            Assert.Equal("Factory_final", Scene);
         }
 
         [Fact]
