@@ -235,14 +235,7 @@ namespace UnityEngine
         /// <summary>Calls the script's method of that name, private ones included, as the engine does.</summary>
         internal static object Send(MonoBehaviour b, string message, params object[] args)
         {
-            string key = b.GetType().FullName + "." + message + "/" + args.Length;
-            if (!methods.TryGetValue(key, out var method))
-            {
-                for (var t = b.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(mi => mi.Name == message && mi.GetParameters().Length == args.Length);
-                methods[key] = method;
-            }
+            var method = Method(b, message, args.Length);
             if (method == null) return null;
             try
             {
@@ -252,6 +245,20 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e) { Report(e.InnerException); }
             return null;
+        }
+
+        /// <summary>The script's method of that name and number of parameters, or null.</summary>
+        internal static MethodInfo Method(MonoBehaviour b, string name, int parameters)
+        {
+            string key = b.GetType().FullName + "." + name + "/" + parameters;
+            if (!methods.TryGetValue(key, out var method))
+            {
+                for (var t = b.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(mi => mi.Name == name && mi.GetParameters().Length == parameters);
+                methods[key] = method;
+            }
+            return method;
         }
 
         /// <summary>Prints an exception as the engine's console does; the frame goes on.</summary>

@@ -189,16 +189,28 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
+        /// <summary>Starts the script's coroutine method of that name, with one argument or none.</summary>
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
-            var c = new Coroutine { routine = routine, owner = this };
+            object[] args = value == null ? new object[0] : new[] { value };
+            return Begin((IEnumerator)Engine.Method(this, methodName, args.Length).Invoke(this, args), methodName);
+        }
+        Coroutine Begin(IEnumerator routine, string methodName)
+        {
+            var c = new Coroutine { routine = routine, owner = this, methodName = methodName };
             coroutines.Add(c);
             Engine.Step(c);
             return c;
         }
-        public void StopCoroutine(IEnumerator routine) { coroutines.RemoveAll(c => c.routine == routine); }
-        // Stops what was started by name; nothing here is started by name, so it stops nothing.
-        public void StopCoroutine(string methodName) { }
+        public void StopCoroutine(IEnumerator routine) { Stop(c => c.routine == routine); }
+        // Stops only what was started by that name, not what was started from an enumerator.
+        public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
+        void Stop(Predicate<Coroutine> which)
+        {
+            foreach (var c in coroutines.FindAll(which)) c.done = true;
+            coroutines.RemoveAll(which);
+        }
     }
 
     public class YieldInstruction { }
@@ -206,6 +218,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal IEnumerator routine;
+        internal string methodName;
         internal MonoBehaviour owner;
         internal double wakeAt;
         internal object waitFor;
