@@ -69,7 +69,7 @@ public class ClickToLoadAsync : MonoBehaviour {
             
     }
     /// <summary>
-    /// The 0.2 s delay is restarted by each new input, which limits how fast a held stick moves.
+    /// The 0.2 s delay is restarted by each new input, so a held stick moves one step once let go.
     /// </summary>
     IEnumerator changeState (float state) {
         yield return new WaitForSeconds (.2f);
@@ -83,11 +83,11 @@ public class ClickToLoadAsync : MonoBehaviour {
                 StopCoroutine("changeState");
                 // Adding numberOfSteps-1 and taking the modulus steps back with wraparound, e.g. 0
                 // becomes 1 with 2 steps.
-                StartCoroutine (changeState (buttonState + bar.numberOfSteps - 1));  
+                StartCoroutine ("changeState", buttonState + bar.numberOfSteps - 1);  
             }
             else if (hor == 1){
                 StopCoroutine("changeState");
-                StartCoroutine ( changeState(buttonState + 1));
+                StartCoroutine ("changeState", buttonState + 1);
             }    
         }
         if (!gameLoaded) {

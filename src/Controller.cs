@@ -52,11 +52,11 @@ public class Controller : MonoBehaviour {
                 StopCoroutine("changeState");
                 // Adding 2-1 and taking mod 2 steps back with wraparound without going negative,
                 // e.g. 0 gives 1.
-                StartCoroutine (changeState(buttonState+2-1));
+                StartCoroutine ("changeState", buttonState+2-1);
             } 
             else if (vert == -1 || hor == 1){
                 StopCoroutine("changeState");
-                StartCoroutine (changeState(buttonState+1));
+                StartCoroutine ("changeState", buttonState+1);
             }   
         }
     }

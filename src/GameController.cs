@@ -754,8 +754,8 @@ public class GameController : MonoBehaviour
     {
         // Restarting HealthWait holds the trailing bar still for half a second after each update,
         // so the second bar lags behind the first before it starts draining.
-        StopCoroutine(HealthWait());
-        StartCoroutine(HealthWait());
+        StopCoroutine("HealthWait");
+        StartCoroutine("HealthWait");
         profilePicUpdate(player, level, hit);
 
         if (level == 2 && level != 1)

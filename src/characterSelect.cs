@@ -73,7 +73,7 @@ public class characterSelect : MonoBehaviour {
 			{
 				speed = 0.005f;
 				StopCoroutine("updatePos");
-				StartCoroutine(updatePos(position + 1));
+				StartCoroutine("updatePos", position + 1);
 			}
 			
 			else if(v == -1 )
@@ -81,7 +81,7 @@ public class characterSelect : MonoBehaviour {
 
 				speed = -0.005f;
 				StopCoroutine("updatePos");
-				StartCoroutine(updatePos(position + 3));
+				StartCoroutine("updatePos", position + 3);
 			}
 		}
 	}

@@ -35,6 +35,9 @@ namespace Game.Tests
             play.Tap("Vertical_P1", 1);
             Assert.Equal(3, Get<characterSelect>("regular/Slot1Panel/Slot1").position);
             Assert.Equal(1f, Get<Scrollbar>("regular/Slot1Panel/Slot1").value);
+            var slot2 = Get<characterSelect>("regular/Slot2Panel/Slot2");
+            play.Hold("Vertical_P2", 1, () => Assert.Equal(2, slot2.position));
+            Assert.Equal(3, slot2.position);
             play.Do("press Jump_P1");
             Assert.Equal(Color.red, Get<Image>("regular/Slot1Panel").color);
             play.Do("press B_P1");
@@ -69,7 +72,7 @@ namespace Game.Tests
             using var play = new Play();
             play.ToLevelSelect();
             Assert.Equal("stage1", Selected);
-            play.Tap("Horizontal_P1", 1);
+            play.Hold("Horizontal_P1", 1, () => Assert.Equal("stage1", Selected));
             Assert.Equal("stage2", Selected);
             Assert.Equal(1f, Get<Scrollbar>("bar").value);
             play.Do("press B_P1\nwait 0.1");

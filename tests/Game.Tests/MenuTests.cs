@@ -120,6 +120,9 @@ namespace Game.Tests
             Assert.False(Shown("controllerScheme"));
             play.Tap("Vertical_P1", 1);
             Assert.Equal("Controller", Text("label"));
+            // A held stick switches the layout once, when it is let go.
+            play.Hold("Horizontal_P1", 1, () => Assert.Equal("Controller", Text("label")));
+            Assert.Equal("Keyboard", Text("label"));
         }
 
         [Fact]

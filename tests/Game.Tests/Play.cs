@@ -40,6 +40,14 @@ namespace Game.Tests
             for (int i = 0; i < times; i++) Do($"axis {axis} {value}\nwait 0.1\naxis {axis} 0\nwait 0.3");
         }
 
+        /// <summary>A stick held for a second, checked every tenth of it, then let go.</summary>
+        public void Hold(string axis, int value, Action whileHeld)
+        {
+            Do($"axis {axis} {value}");
+            for (int i = 0; i < 10; i++) { Do("wait 0.1"); whileHeld(); }
+            Do($"axis {axis} 0\nwait 0.3");
+        }
+
         public static string Scene { get { return Application.loadedLevelName; } }
         public static GameObject Obj(string name) { return Runner.Find(name); }
         public static T Get<T>(string name) { return Obj(name).GetComponent<T>(); }
