@@ -75,7 +75,7 @@ namespace Host
             scrap.AddComponent<Rigidbody2D>();
             scrap.AddComponent<BoxCollider2D>();
             var script = scrap.AddComponent<scrapScript>();
-            script.source = scrap.AddComponent<AudioSource>();
+            scrap.AddComponent<AudioSource>();
             script.sprite = new[] { Blank<Sprite>("bolt"), Blank<Sprite>("gear"), Blank<Sprite>("plate") };
             script.pickUpSound = Blank<AudioClip>("pickUp");
             script.power = 1;

@@ -56,6 +56,7 @@ public class scrapScript : MonoBehaviour {
             // instead of after the two-second wait.
             gameObject.tag = "scrapPart";
             gameObject.layer = 11;
+            source = GetComponent<AudioSource>();
         }
         else {
             randX = Random.Range (-500, 500);
@@ -65,8 +66,8 @@ public class scrapScript : MonoBehaviour {
         
         GetComponent<SpriteRenderer> ().sprite = sprite[randPart]; 
         GetComponent<Rigidbody2D> ().AddForce (force);
-        // Normal scrap only becomes collectable after this delay, and source is only assigned
-        // here, so pickups before then must not reach PlayOneShot.
+        // Normal scrap only becomes collectable after this delay, and gets its source with its tag,
+        // before any pickup reaches PlayOneShot.
         yield return new WaitForSeconds (2);
         source = GetComponent<AudioSource>();
         gameObject.tag = "scrapPart";
