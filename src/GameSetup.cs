@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Persists across scene loads through DontDestroyOnLoad on the first instance. A later instance
-/// takes over the static reference but is not itself marked to persist.
+/// destroys itself, so only the first one is kept.
 /// </summary>
 public class GameSetup : MonoBehaviour {
 
@@ -34,7 +34,7 @@ public class GameSetup : MonoBehaviour {
         if (setup == null) {
             DontDestroyOnLoad(gameObject);
             setup = this; } else if (setup != this) {
-            setup = this;
+            Destroy(gameObject);
         }
         controller = GameController.controller;
         gameManager = GameManager.manager;
@@ -72,9 +72,9 @@ public class GameSetup : MonoBehaviour {
                 }
 
                 if (Input.GetButtonDown("B_P" + (i + 1))) {
-                    // Pressing B on pad i+1 sets numPlayers to i-1. For example, player 3 (i = 2)
-                    // gives 1, and a negative result is clamped to zero below.
-                    numPlayers = i - 1;
+                    // Pressing B on pad i+1 releases that player, leaving the i players before it
+                    // ready. For example, player 3 (i = 2) gives 2.
+                    numPlayers = i;
                     readySplash.SetActive(false);
                 }
             }

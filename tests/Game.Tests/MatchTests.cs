@@ -45,6 +45,11 @@ namespace Game.Tests
             Assert.False(Get<characterSelect>("regular/Slot1Panel/Slot1").selected);
             play.Do("press Jump_P1\npress Jump_P2");
             Assert.True(Shown("readySplash"));
+            // P2 lets its choice go, leaving P1 ready, and locks in again.
+            play.Do("press B_P2");
+            Assert.Equal(1, GameSetup.setup.numPlayers);
+            play.Do("press Jump_P2");
+            Assert.True(Shown("readySplash"));
             Assert.Equal("Charzilla", GameSetup.setup.Chars[0].prefab.name);
             play.Do("press Pause_P1\nwait 0.1");
             Assert.Equal("LevelSelect", Scene);
