@@ -3,8 +3,8 @@ using System.Collections;
 using UnityEngine.UI;
 
 /// <summary>
-/// Graphics settings menu. Quality, fullscreen and resolution are applied every frame from the
-/// widget states.
+/// Graphics settings menu. Quality and fullscreen are applied every frame from the widget states,
+/// and resolution while its slider is open.
 /// </summary>
 public class Graphics_menu : MonoBehaviour {
     public GameObject optionsMenu;
@@ -78,9 +78,9 @@ public class Graphics_menu : MonoBehaviour {
             screenSet.text = "Off";
             isFullScreen = false;
         }
-        // Runs every frame and calls Screen.SetResolution each time, not only when the value
-        // changes.
-        resolutionUpdate ();
+        // Runs every frame while the slider is open, so a screen size that no slider position
+        // stands for is kept until the player picks one.
+        if (resolutionLevel.gameObject.activeSelf) resolutionUpdate ();
         for (int i = 1; i < 5; i++) {
             if (Input.GetButtonDown("B_P" + i)) {
                 // B puts focus back on the button that opened the active slider before hiding the

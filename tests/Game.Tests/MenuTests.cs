@@ -160,6 +160,13 @@ namespace Game.Tests
             play.Do("wait 0.5");
             Assert.Equal("1280x720", Text("resolutionLabel"));
             Assert.False(efx.isPlaying);
+
+            // A screen size that no slider position stands for is kept when the window opens.
+            using var other = new Play();
+            Screen.SetResolution(1440, 900, true);
+            other.ToMenu();
+            other.Do("click optionsButton\npress Submit\nwait 0.1");
+            Assert.Equal("1440x900", Screen.width + "x" + Screen.height);
         }
 
         [Fact]
