@@ -14,6 +14,7 @@ public class loadTips : MonoBehaviour {
     void Start () {
         // The start index is 0 to 7, so tipImages needs at least eight entries.
         number = Random.Range (0, 8);
+        toLoad.sprite = tipImages[number];
         StartCoroutine (changeTip ());
     }
     void Update () {

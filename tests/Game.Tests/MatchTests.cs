@@ -85,6 +85,7 @@ namespace Game.Tests
 
             play.Do("press Pause_P1\npress Jump_P1\npress Pause_P1\nwait 0.1\nclick stage2");
             Assert.True(Shown("loadingImage") && Shown("loadingCog") && !Shown("loadedText"));
+            Assert.Contains(Get<Image>("toLoad").sprite, Get<loadTips>("loadTips").tipImages);
             play.Do("wait 2.1");
             Assert.NotNull(Get<Image>("toLoad").sprite);
             play.Do("press Jump_P1");
