@@ -30,7 +30,10 @@ public class AudioManager : MonoBehaviour
 			instance = this;
 		
 		else if (instance != this)
+		{
 			Destroy (gameObject);
+			return;
+		}
 
 		DontDestroyOnLoad (gameObject);
 
@@ -118,8 +121,9 @@ public class AudioManager : MonoBehaviour
             break;
 		default:
 
-            // Any scene not listed plays menu music, restarting it only if it is stopped.
-            if (currentMusic != menuMusic) { currentMusic = menuMusic; }
+            // Any scene not listed plays menu music, restarting it only if it is stopped. A level
+            // track still playing is stopped before its reference is replaced.
+            if (currentMusic != menuMusic) { stopMusic(); currentMusic = menuMusic; }
 
             if (currentMusic.isPlaying == false)
             {
