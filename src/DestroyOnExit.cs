@@ -4,7 +4,7 @@ public class DestroyOnExit : MonoBehaviour {
 
 	void OnTriggerExit(Collider other)
 	{
-		// Removes only the collider component, not the exiting object.
-		Destroy (other);
+		// Destroys the object that leaves, not only its collider.
+		Destroy (other.gameObject);
 	}
 }

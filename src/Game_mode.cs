@@ -49,6 +49,8 @@ public class Game_mode : MonoBehaviour {
         // Despite the name this stores a position, which posCheck uses as the centre of a ±10 unit
         // box.
         originalRotation = singleButton.transform.position;
+        // The image of the mode the menu opens on is the one showing, for the first change to fade.
+        Visible = (buttonState == 0) ? imagePrac : (buttonState == 2) ? imageKOH : imageVS;
         foreach (Transform child in transform) {
             if (child.GetComponent<Animation>() != null) {
                 anim = child.GetComponent<Animation>();
