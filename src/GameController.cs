@@ -305,6 +305,7 @@ public class GameController : MonoBehaviour
             });
             }
 
+            if (tracking == true)
             UnityAnalytics.CustomEvent("gameModeChosen",
             new Dictionary<string, object>
             {
@@ -935,9 +936,6 @@ public class GameController : MonoBehaviour
             || (MainCamera.transform.position.y > character.transform.position.y + 0.75f || (MainCamera.transform.position.y < character.transform.position.y - 0.75f))))
         {
 
-            // This stops the zoom if the caster is destroyed during it. It runs only after the
-            // loop condition has already read the caster's transform.
-            if (character == null) { break; }
             MainCamera.transform.position = Vector3.MoveTowards(MainCamera.transform.position, character.transform.position, Time.deltaTime * 50f);
             MainCamera.transform.position = new Vector3(MainCamera.transform.position.x, MainCamera.transform.position.y, orignalPos.z);
             if (camera.orthographicSize >= 4)
@@ -945,6 +943,9 @@ public class GameController : MonoBehaviour
                 camera.orthographicSize -= 0.15f;
             }
             yield return null;
+            // This stops the zoom if the caster is destroyed during it, before the loop condition
+            // reads the caster's transform again.
+            if (character == null) { break; }
         }
 
         // The camera is restored before the cutscene, so gameplay resumes from the view it had

@@ -102,8 +102,7 @@ namespace Game.Tests
             play.Do("press B_P1\nwait 0.1\npress B_P1\nwait 0.3");
             play.Do("click playButton\nclick singleButton\nclick select\nwait 0.1");
             play.ToStage(1);
-            var names = UnityAnalytics.Events.Select(e => e.Key).ToList();
-            Assert.Equal(new[] { "gameModeChosen" }, names);
+            Assert.Empty(UnityAnalytics.Events);
         }
 
         [Fact]
