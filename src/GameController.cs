@@ -119,7 +119,6 @@ public class GameController : MonoBehaviour
     Vector2 hotSpot = Vector2.zero;
     public Texture2D cursorTexture;
     private bool reduceHealth2;
-    private static Dictionary<string, int> bd;
 
     void Awake()
     {

@@ -16,7 +16,7 @@ public class GlowColour : MonoBehaviour {
         controller = GameController.controller;
         // The root needs a PlayController. A playerInt outside 0 to 3 leaves the material colour
         // untouched.
-        switch (base.transform.root.GetComponent<PlayController>().playerInt) {
+        switch (transform.root.GetComponent<PlayController>().playerInt) {
             case 0:
                 GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                 break;
@@ -40,7 +40,7 @@ public class GlowColour : MonoBehaviour {
 
     //FX Flashes when player levels
     void Update() {
-        leveling = base.transform.root.GetComponent<PlayController>().Leveling;
+        leveling = transform.root.GetComponent<PlayController>().Leveling;
         if (leveling) {
             // The speed of 8 sweeps _Leveling 0 to 1 to 0 every quarter second.
             t = Mathf.PingPong(Time.time * 8, 1f);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// One player's slot. Pause joins, vertical input moves through 4 characters, Jump locks in a
@@ -24,11 +23,6 @@ public class characterSelect : MonoBehaviour {
 	private GameController controller;
 	private bool scroll;
 	
-	/// <summary>
-	/// Shared across all slots.
-	/// </summary>
-	private static Dictionary<string,int> be;
-
 	// Use this for initialization
 	void Awake () {
 		// Awake runs before any Start, so the setup object has readySplash before other scripts
