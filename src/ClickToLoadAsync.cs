@@ -96,10 +96,10 @@ public class ClickToLoadAsync : MonoBehaviour {
     }
     void buttonHandler () {
         if (buttonState == 0) {
-            stage1.GetComponent<Button>().Select();
+            stage1.Select();
         }
         else if (buttonState == 1) {
-            stage2.GetComponent<Button>().Select();
+            stage2.Select();
         }
     }
     void Update () {

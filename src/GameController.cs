@@ -180,12 +180,12 @@ public class GameController : MonoBehaviour
         {
             if (hit == true)
             {
-                profilePics[player].GetComponent<Image>().sprite = Resources.Load<Sprite>("Hit/Char" + game.Chars[player].pic);
+                profilePics[player].sprite = Resources.Load<Sprite>("Hit/Char" + game.Chars[player].pic);
                 StartCoroutine(changePics(player, level));
             }
             else
             {
-                profilePics[player].GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Char" + game.Chars[player].pic);
+                profilePics[player].sprite = Resources.Load<Sprite>("Sprites/Char" + game.Chars[player].pic);
             }
         }
 
@@ -193,12 +193,12 @@ public class GameController : MonoBehaviour
         {
             if (hit == true)
             {
-                profilePicL2[player].GetComponent<Image>().sprite = Resources.Load<Sprite>("Hit/L2Char" + game.Chars[player].pic);
+                profilePicL2[player].sprite = Resources.Load<Sprite>("Hit/L2Char" + game.Chars[player].pic);
                 StartCoroutine(changePics(player, level));
             }
             else
             {
-                profilePicL2[player].GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/L2Char" + game.Chars[player].pic);
+                profilePicL2[player].sprite = Resources.Load<Sprite>("Sprites/L2Char" + game.Chars[player].pic);
             }
         }
     }
@@ -436,7 +436,7 @@ public class GameController : MonoBehaviour
         for (int i = 0; i < game.numPlayers; i++)
         {
             Players[i] = game.Chars[i].prefab;
-            profilePics[i].GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Char" + game.Chars[i].pic);
+            profilePics[i].sprite = Resources.Load<Sprite>("Sprites/Char" + game.Chars[i].pic);
             string charName = null;
             // The pic code selects the name sent with the charSelect event, and any other code
             // sends null.
@@ -477,9 +477,9 @@ public class GameController : MonoBehaviour
             int randomChar = UnityEngine.Random.Range(0, 4);
             game.Chars[i] = game.list[randomChar];
             Players[i] = game.Chars[i].prefab;
-            profilePics[i].GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Char" + game.Chars[i].pic);
+            profilePics[i].sprite = Resources.Load<Sprite>("Sprites/Char" + game.Chars[i].pic);
             // Extra fighters in Practice are spawned with AI off.
-            StartCoroutine(SpawnPlayer(i, (Mode != "Practice") ? true : false, i));
+            StartCoroutine(SpawnPlayer(i, Mode != "Practice", i));
             Debug.Log("AI Player " + (i + 1) + " spawned");
         }
     }
@@ -517,7 +517,7 @@ public class GameController : MonoBehaviour
             // spawn and health timers stall until the game resumes.
             Time.timeScale = 0;
 
-            contButton.GetComponent<Button>().Select();
+            contButton.Select();
             Cursor.visible = true;
             AudioListener.pause = true;
         }
@@ -549,7 +549,7 @@ public class GameController : MonoBehaviour
         {
             // HUD children are matched by exact name under the objects "Player1HUD" to
             // "PlayerNHUD", so renaming them in the scene leaves the slot null.
-            foreach (Transform child in GameObject.Find("Player" + (j + 1) + "HUD").GetComponent<Transform>())
+            foreach (Transform child in GameObject.Find("Player" + (j + 1) + "HUD").transform)
             {
                 if (child.name == "Health")
                 {
@@ -603,7 +603,7 @@ public class GameController : MonoBehaviour
                 }
             }
 
-            leftSmoke[j] = GameObject.FindWithTag("LeftSmokeP" + (j + 1).ToString());
+            leftSmoke[j] = GameObject.FindWithTag("LeftSmokeP" + (j + 1));
             HUD_grind[j] = GameObject.FindWithTag("grind_" + (j + 1));
             leftSmoke[j].SetActive(false);
             HUD_grind[j].SetActive(false);
@@ -635,10 +635,9 @@ public class GameController : MonoBehaviour
 
         for (int i = 0; i < score.Length; i++)
         {
-            float scr = score[i];           // store the result 
-            if (scr > max)
+            if (score[i] > max)
             {
-                max = scr;
+                max = score[i];
                 highestScore = i;
             }
         }
@@ -677,13 +676,13 @@ public class GameController : MonoBehaviour
             leftSmoke[player].SetActive(true);
             HUD_grind[player].SetActive(true);
             HUD_grind[player].GetComponent<ParticleSystem>().playbackSpeed = 5;
-            hudHolder[player].GetComponent<Image>().color = Color.red;
+            hudHolder[player].color = Color.red;
         }
         else
         {
             leftSmoke[player].SetActive(false);
             HUD_grind[player].SetActive(false);
-            hudHolder[player].GetComponent<Image>().color = Color.white;
+            hudHolder[player].color = Color.white;
         }
 
         float smoothness;
@@ -741,12 +740,12 @@ public class GameController : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         if (level == 1)
         {
-            profilePics[player].GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Char" + game.Chars[player].pic);
+            profilePics[player].sprite = Resources.Load<Sprite>("Sprites/Char" + game.Chars[player].pic);
         }
 
         if (level == 2)
         {
-            profilePicL2[player].GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/L2Char" + game.Chars[player].pic);
+            profilePicL2[player].sprite = Resources.Load<Sprite>("Sprites/L2Char" + game.Chars[player].pic);
         }
     }
 
@@ -895,22 +894,22 @@ public class GameController : MonoBehaviour
     {
         if (player.name == "Prot(Clone)")
         {
-            GameObject deathExplode = Instantiate(death[0], player.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(death[0], player.transform.position, Quaternion.identity);
         }
 
         if (player.name == "Knight(Clone)")
         {
-            GameObject deathExplode = Instantiate(death[1], player.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(death[1], player.transform.position, Quaternion.identity);
         }
 
         if (player.name == "Chun Li(Clone)")
         {
-            GameObject deathExplode = Instantiate(death[2], player.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(death[2], player.transform.position, Quaternion.identity);
         }
 
         if (player.name == "Charzilla(Clone)")
         {
-            GameObject deathExplode = Instantiate(death[3], player.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(death[3], player.transform.position, Quaternion.identity);
         }
     }
 
@@ -981,10 +980,10 @@ public class GameController : MonoBehaviour
     {
         Renderer renderer = super.GetComponent<Renderer>();
         renderer.material.mainTexture = Resources.Load<Texture>("Supers/" + game.Chars[player].pic);
-        selectedCanvas.GetComponent<Canvas>().enabled = false;
+        selectedCanvas.enabled = false;
         if (Mode != "Practice")
         {
-            etcCanvas.GetComponent<Canvas>().enabled = false;
+            etcCanvas.enabled = false;
         }
         // The last light in the array is the one switched off during the cutscene, and stopSuper
         // switches it back on.
@@ -999,10 +998,10 @@ public class GameController : MonoBehaviour
     public IEnumerator stopSuper(int player)
     {
         super.SetActive(false);
-        selectedCanvas.GetComponent<Canvas>().enabled = true;
+        selectedCanvas.enabled = true;
         if (Mode != "Practice")
         {
-            etcCanvas.GetComponent<Canvas>().enabled = true;
+            etcCanvas.enabled = true;
         }
         else
         {

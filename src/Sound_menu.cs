@@ -21,7 +21,7 @@ public class Sound_menu : MonoBehaviour {
 	private bool enabled;
 	
 	void OnEnable () {
-		bgButton.GetComponent<Button>().Select();
+		bgButton.Select();
 	}
 
 	// Use this for initialization

@@ -20,7 +20,7 @@ public class Tracking_menu : MonoBehaviour {
 	private int buttonState;
 	
 	void OnEnable () {
-		trackingButton.GetComponent<Button>().Select();
+		trackingButton.Select();
 	}
 	
 	// Use this for initialization

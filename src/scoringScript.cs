@@ -125,8 +125,7 @@ public class scoringScript : MonoBehaviour {
 		scoring = new playerScores [numPlayers];
 
 		for (int i = 0; i < numPlayers; i++) {
-			playerScores temp;
-			temp = new playerScores();
+			playerScores temp = new playerScores();
 			temp.score = (int)scores [i];
 			temp.playerNumber = (i + 1);
 			temp.placed = false;
@@ -187,9 +186,9 @@ public class scoringScript : MonoBehaviour {
 
     void Results() {
         for (int i = 0; i < numPlayers; i++) {
-            playerNumText[i].text = ("Player " + (i + 1)).ToString();
-            playerScore[i].text = (finalScore[i]).ToString();
-            playerPic[i].GetComponent<Image>().sprite = Resources.Load<Sprite>("Results/" + setup.Chars[i].pic);
+            playerNumText[i].text = "Player " + (i + 1);
+            playerScore[i].text = finalScore[i].ToString();
+            playerPic[i].sprite = Resources.Load<Sprite>("Results/" + setup.Chars[i].pic);
             playerKillCount[i].text = controller.KO[i].ToString();
             playerDeathCount[i].text = controller.deaths[i].ToString();
             // Place returns null if the player was never ranked; positions covers at most four
@@ -218,9 +217,9 @@ public class scoringScript : MonoBehaviour {
 
     void teamResults() {
         for (int i = 0; i < numPlayers; i++) {
-            playerNumText[i].text = ("Player " + (i + 1)).ToString();
-            playerScore[i].text = (finalScore[i]).ToString();
-            playerPic[i].GetComponent<Image>().sprite = Resources.Load<Sprite>("Results/" + setup.Chars[i].pic);
+            playerNumText[i].text = "Player " + (i + 1);
+            playerScore[i].text = finalScore[i].ToString();
+            playerPic[i].sprite = Resources.Load<Sprite>("Results/" + setup.Chars[i].pic);
             playerKillCount[i].text = controller.KO[i].ToString();
             playerDeathCount[i].text = controller.deaths[i].ToString();
             if (controller.tracking) {

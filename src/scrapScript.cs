@@ -114,7 +114,7 @@ public class scrapScript : MonoBehaviour {
                 StartCoroutine(destroy(other.gameObject));
                 if (other.gameObject != null)
                 {
-                    other.gameObject.gameObject.GetComponent<PlayController>().increaseScrap ();   
+                    other.gameObject.GetComponent<PlayController>().increaseScrap ();   
                 }
                 
             }
