@@ -757,7 +757,7 @@ public class GameController : MonoBehaviour
         StartCoroutine("HealthWait");
         profilePicUpdate(player, level, hit);
 
-        if (level == 2 && level != 1)
+        if (level == 2)
         {
             // Level 2 uses a 300 divisor, so 150 health fills the whole bar (150 / 300 + 0.5 =
             // 1.0) and 0 health sits at the halfway mark.
@@ -766,7 +766,7 @@ public class GameController : MonoBehaviour
             profilePics[player].enabled = false;
             profilePicL2[player].enabled = true;
         }
-        if (level == 1 && level != 2)
+        if (level == 1)
         {
             profilePics[player].enabled = true;
             profilePicL2[player].enabled = false;
@@ -778,7 +778,7 @@ public class GameController : MonoBehaviour
 
     public void updateScrapUI(float scrapCount, int player, int level)
     {
-        if (level == 2 && level != 1)
+        if (level == 2)
         {
             float scrapAmount;
             // At level 2 a full scrap bar means 50 scrap, and the special becomes ready from 25
@@ -797,7 +797,7 @@ public class GameController : MonoBehaviour
                 trigger[player].enabled = false;
             }
         }
-        if (level == 1 && level != 2)
+        if (level == 1)
         {
             float scrapAmount;
             // At level 1 a full bar means 60 scrap, and the level-up becomes ready from 30 scrap
