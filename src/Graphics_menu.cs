@@ -85,15 +85,15 @@ public class Graphics_menu : MonoBehaviour {
             if (Input.GetButtonDown("B_P" + i)) {
                 // B puts focus back on the button that opened the active slider before hiding the
                 // sliders.
-                if(buttonState == 1) {
+                if(buttonState == qualityState) {
                     buttonState = 0;
                     graphicsButton.Select ();
                 }
-                if(buttonState == 2) {
+                if(buttonState == fullscreenState) {
                     buttonState = 0;
                     fullScreenButton.Select ();
                 }
-                if (buttonState == 3) {
+                if (buttonState == resolutionState) {
                     buttonState = 0;
                     resolutionButton.Select ();
                 }

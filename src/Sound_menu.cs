@@ -35,7 +35,7 @@ public class Sound_menu : MonoBehaviour {
 		AudioListener.volume = volumeSetting.value;
 		
 		// While adjusting, focus stays on the slider so the stick changes the volume.
-		if(buttonState == 1)
+		if(buttonState == bgState)
 			 volumeSetting.Select();
 		// The first B press leaves the slider. The enabled flag stays true for 1 s, so that same
 		// press does not also close the menu. A later B press closes it.
@@ -43,7 +43,7 @@ public class Sound_menu : MonoBehaviour {
 		{
 			if(Input.GetButtonDown("B_P" + i))
 			{
-				if(buttonState == 1)
+				if(buttonState == bgState)
 				{
 					buttonState = 0;
 					bgButton.Select();
