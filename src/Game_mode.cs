@@ -35,7 +35,7 @@ public class Game_mode : MonoBehaviour {
     public GameObject singleOptions;
     public Text modeDescription;
 
-    public Vector3 originalRotation;
+    public Vector3 originalPosition;
 
     bool scroll;
     public GameObject topBorder;
@@ -46,9 +46,8 @@ public class Game_mode : MonoBehaviour {
     void Start () {
         controller = GameController.controller;
         menuManager = MenuManager.menuManager;
-        // Despite the name this stores a position, which posCheck uses as the centre of a ±10 unit
-        // box.
-        originalRotation = singleButton.transform.position;
+        // The VS button's start position, which posCheck uses as the centre of a ±10 unit box.
+        originalPosition = singleButton.transform.position;
         // The image of the mode the menu opens on is the one showing, for the first change to fade.
         Visible = (buttonState == 0) ? imagePrac : (buttonState == 2) ? imageKOH : imageVS;
         foreach (Transform child in transform) {
@@ -96,7 +95,7 @@ public class Game_mode : MonoBehaviour {
         spinCog = false;
     }
     bool posCheck (GameObject button) {
-        return (button.transform.position.x < originalRotation.x + 10 && button.transform.position.x > originalRotation.x - 10 && button.transform.position.y < originalRotation.y + 10 && button.transform.position.y > originalRotation.y - 10);
+        return (button.transform.position.x < originalPosition.x + 10 && button.transform.position.x > originalPosition.x - 10 && button.transform.position.y < originalPosition.y + 10 && button.transform.position.y > originalPosition.y - 10);
     }
     void buttonHandler () {
         if (buttonState == 0) {

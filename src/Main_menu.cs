@@ -31,7 +31,7 @@ public class Main_menu : MonoBehaviour {
 	public Image right;
 	public bool spinCog;
 	private int direction;
-	public Vector3 originalRotation;
+	public Vector3 originalPosition;
 	public float buttonState;
 	private bool scroll;
 	public GameObject topBorder;
@@ -44,9 +44,8 @@ public class Main_menu : MonoBehaviour {
 		controller = GameController.controller;
 		menuManager = MenuManager.menuManager;
 		
-		// Despite its name, this stores the Play button's start position, which posCheck uses as
-		// the centre of a 10-unit box.
-		originalRotation = playButton.transform.position;
+		// The Play button's start position, which posCheck uses as the centre of a 10-unit box.
+		originalPosition = playButton.transform.position;
 		
 		// The last child that has an Animation component becomes the cog; if no child has one,
 		// selectCog stays null and Update fails while spinning.
@@ -110,10 +109,10 @@ public class Main_menu : MonoBehaviour {
 
 	bool posCheck(GameObject button)
 	{
-		if(button.transform.position.x < originalRotation.x + 10f
-		   && button.transform.position.x > originalRotation.x - 10f
-		   && button.transform.position.y < originalRotation.y + 10f
-		   && button.transform.position.y > originalRotation.y - 10f)
+		if(button.transform.position.x < originalPosition.x + 10f
+		   && button.transform.position.x > originalPosition.x - 10f
+		   && button.transform.position.y < originalPosition.y + 10f
+		   && button.transform.position.y > originalPosition.y - 10f)
 			return true;
 		return false;
 	}

@@ -32,7 +32,7 @@ public class Options : MonoBehaviour {
 	public GameObject controlsWindow;
 	public GameObject audioWindow;
 	
-	public Vector3 originalRotation;
+	public Vector3 originalPosition;
 	private bool scroll;
 	public GameObject topBorder;
 	public GameObject bottomBorder;
@@ -52,7 +52,7 @@ public class Options : MonoBehaviour {
 		controller = GameController.controller;
 		menuManager = MenuManager.menuManager;
 		
-		originalRotation = graphicsButton.transform.position;
+		originalPosition = graphicsButton.transform.position;
 		
 		foreach(Transform child in transform)
 		{
@@ -92,10 +92,10 @@ public class Options : MonoBehaviour {
 	
 	bool posCheck(GameObject button)
 	{
-		if(button.transform.position.x < originalRotation.x + 10f
-		   && button.transform.position.x > originalRotation.x - 10f
-		   && button.transform.position.y < originalRotation.y + 10f
-		   && button.transform.position.y > originalRotation.y - 10f)
+		if(button.transform.position.x < originalPosition.x + 10f
+		   && button.transform.position.x > originalPosition.x - 10f
+		   && button.transform.position.y < originalPosition.y + 10f
+		   && button.transform.position.y > originalPosition.y - 10f)
 			return true;
 		return false;
 	}
