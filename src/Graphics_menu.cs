@@ -25,10 +25,10 @@ public class Graphics_menu : MonoBehaviour {
     int fullscreenState = 2;
     int resolutionState = 3;
     /// <summary>
-    /// This field hides MonoBehaviour.enabled; it marks that a slider is open, so B closes the
-    /// slider first and leaves the menu only on a later press.
+    /// Marks that a slider is open, so B closes the slider first and leaves the menu only on a
+    /// later press.
     /// </summary>
-    bool enabled;
+    bool sliderOpen;
     void OnEnable () {
         graphicsButton.Select ();
     }
@@ -104,7 +104,7 @@ public class Graphics_menu : MonoBehaviour {
                 StartCoroutine (backButton ());
             }
             // When no slider is open, B returns to the options menu.
-            if (Input.GetButtonDown("B_P" + i) && !enabled){
+            if (Input.GetButtonDown("B_P" + i) && !sliderOpen){
                 optionsMenu.GetComponent<ButtonSelect>().enabled=true;
                 optionsMenu.GetComponent<Options>().enabled=true;
                 optionsMenu.GetComponent<Options>().setButton (true);
@@ -116,7 +116,7 @@ public class Graphics_menu : MonoBehaviour {
         AudioManager.instance.PlaySingle (AudioManager.instance.cogSpin);
         // The one-second delay keeps the same B press from also leaving the menu.
         yield return new WaitForSeconds(1f);
-        enabled = false;
+        sliderOpen = false;
     }
     void textUpdate () {
         // Labels follow the six default Unity quality levels, 0 to 5.
@@ -171,7 +171,7 @@ public class Graphics_menu : MonoBehaviour {
     }
     public void setQuality () {
         AudioManager.instance.PlaySingle (AudioManager.instance.cogSpin);
-        enabled = true;
+        sliderOpen = true;
         qualityLevel.gameObject.SetActive (true);
         qualityLabel.gameObject.SetActive(true);
         qualityLevel.Select ();
@@ -184,7 +184,7 @@ public class Graphics_menu : MonoBehaviour {
     }
     public void setResolution () {
         AudioManager.instance.PlaySingle (AudioManager.instance.cogSpin);
-        enabled = true;
+        sliderOpen = true;
         resolutionLevel.gameObject.SetActive (true);
         resolutionLabel.gameObject.SetActive (true);
         resolutionLevel.Select ();

@@ -18,7 +18,7 @@ public class Sound_menu : MonoBehaviour {
 	private int buttonState;
 	private int bgState = 1;
 	private int sfxState = 2;
-	private bool enabled;
+	private bool sliderOpen;
 	
 	void OnEnable () {
 		bgButton.Select();
@@ -37,7 +37,7 @@ public class Sound_menu : MonoBehaviour {
 		// While adjusting, focus stays on the slider so the stick changes the volume.
 		if(buttonState == bgState)
 			 volumeSetting.Select();
-		// The first B press leaves the slider. The enabled flag stays true for 1 s, so that same
+		// The first B press leaves the slider. The sliderOpen flag stays true for 1 s, so that same
 		// press does not also close the menu. A later B press closes it.
 		for(int i = 1; i <= 4; i++)
 		{
@@ -52,7 +52,7 @@ public class Sound_menu : MonoBehaviour {
 				volumeSetting.gameObject.SetActive(false);
 				StartCoroutine(backButton());			
 			}
-			if(Input.GetButtonDown("B_P" + i) && !enabled)
+			if(Input.GetButtonDown("B_P" + i) && !sliderOpen)
 			{
 				optionsMenu.GetComponent<ButtonSelect>().enabled = true;
 				optionsMenu.GetComponent<Options>().enabled = true;
@@ -66,13 +66,13 @@ public class Sound_menu : MonoBehaviour {
 	{
 		AudioManager.instance.PlaySingle(AudioManager.instance.cogSpin);
 		yield return new WaitForSeconds(1.0f);
-		enabled = false;
+		sliderOpen = false;
 	}
 	
 	public void bgAdjust()
 	{
 		AudioManager.instance.PlaySingle(AudioManager.instance.cogSpin);
-		enabled = true;
+		sliderOpen = true;
 		volumeSetting.gameObject.SetActive(true);
 		buttonState = bgState;
 		playBgm();
