@@ -631,19 +631,19 @@ public class GameController : MonoBehaviour
         // A score of 0 still beats the -1 start, so the first player always wins when every score
         // is 0. The returned value is 1-based, and it is 0 only when the score array is empty.
         float max = -1;
-        int highestScore = -1;
+        int topPlayer = -1;
 
         for (int i = 0; i < score.Length; i++)
         {
             if (score[i] > max)
             {
                 max = score[i];
-                highestScore = i;
+                topPlayer = i;
             }
         }
         // Scores are indexed from 0, so one is added to give the player number.
-        highestScore += 1;
-        return highestScore;
+        topPlayer += 1;
+        return topPlayer;
     }
 
     //Update HUD
@@ -685,22 +685,22 @@ public class GameController : MonoBehaviour
             hudHolder[player].color = Color.white;
         }
 
-        float smoothness;
+        float spinSpeed;
         if (percentage > 1)
         {
             // Above full health the spin speed is measured against 1.5 instead of 1: at 120
             // health, 50 + (1.5 - 1.2) * 100 = 80 degrees per second.
-            smoothness = ((50 + ((1.5f - percentage) * 100)));
+            spinSpeed = ((50 + ((1.5f - percentage) * 100)));
         }
         else
         {
             // The holder spins faster as health drops: at 100 health it turns 50 degrees per
             // second, and at 0 it turns 150.
-            smoothness = ((50 + ((1 - percentage) * 100)));
+            spinSpeed = ((50 + ((1 - percentage) * 100)));
         }
 
         barColor = new Color(Red, Green, 0, 1);
-        hudHolder[player].transform.Rotate(0, 0, smoothness * Time.deltaTime);
+        hudHolder[player].transform.Rotate(0, 0, spinSpeed * Time.deltaTime);
         healthMeter[player].color = barColor;
 
         if (healthMeter[player].fillAmount < healthMeter2[player].fillAmount)
@@ -820,12 +820,12 @@ public class GameController : MonoBehaviour
     public IEnumerator SpawnPlayer(int player, bool AI, int spawn = -1)
     {
         yield return new WaitForSeconds(0.5f);
-        bool spawing = true;
+        bool spawning = true;
         // A spawn of -1 asks for a random point. Any other value is used as given, and
         // populatePlayers passes each player's own index.
         if (spawn == -1)
         {
-            while (spawing == true)
+            while (spawning == true)
             {
                 spawn = UnityEngine.Random.Range(0, spawnPoints.Length);
                 //check if point is within 2m of another player
@@ -845,7 +845,7 @@ public class GameController : MonoBehaviour
                         {
                             continue;
                         }
-                        spawing = false;
+                        spawning = false;
                         break;
                     }
                 }
@@ -853,7 +853,7 @@ public class GameController : MonoBehaviour
                 {
                     // With no players in the scene yet, player N takes spawn point N.
                     spawn = player;
-                    spawing = false;
+                    spawning = false;
                 }
                 // Yielding each attempt spreads the search over frames, so no single frame locks
                 // up while it looks for a point.
@@ -924,8 +924,8 @@ public class GameController : MonoBehaviour
         Camera camera = MainCamera.GetComponent<Camera>();
 
 
-        float orignalSize = camera.orthographicSize;
-        Vector3 orignalPos = MainCamera.transform.position;
+        float originalSize = camera.orthographicSize;
+        Vector3 originalPos = MainCamera.transform.position;
 
         // Zooms and pans toward the caster until the camera is under size 4 and within 0.75 units
         // of it on both axes. Z is kept fixed so the orthographic camera stays in front of the
@@ -935,7 +935,7 @@ public class GameController : MonoBehaviour
         {
 
             MainCamera.transform.position = Vector3.MoveTowards(MainCamera.transform.position, character.transform.position, Time.deltaTime * 50f);
-            MainCamera.transform.position = new Vector3(MainCamera.transform.position.x, MainCamera.transform.position.y, orignalPos.z);
+            MainCamera.transform.position = new Vector3(MainCamera.transform.position.x, MainCamera.transform.position.y, originalPos.z);
             if (camera.orthographicSize >= 4)
             {
                 camera.orthographicSize -= 0.15f;
@@ -948,8 +948,8 @@ public class GameController : MonoBehaviour
 
         // The camera is restored before the cutscene, so gameplay resumes from the view it had
         // before the zoom.
-        camera.orthographicSize = orignalSize;
-        MainCamera.transform.position = orignalPos;
+        camera.orthographicSize = originalSize;
+        MainCamera.transform.position = originalPos;
 
         // Waits for the character's superLength, the value that playSuper returns once it has
         // started the movie.

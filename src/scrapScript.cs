@@ -12,7 +12,7 @@ public class scrapScript : MonoBehaviour {
     public AudioSource source;
     public AudioClip pickUpSound;
     private float startTime;
-    private SpriteRenderer Renderer;
+    private SpriteRenderer spriteRenderer;
     public float value;
     GameObject gameControllerObject;
     GameController controller;
@@ -29,13 +29,13 @@ public class scrapScript : MonoBehaviour {
         // After one second, value ramps from 0 upward each frame; once it passes 1 the shader
         // stops being updated, so the last value sent is at most about 1.
         if (value <= 1 && Time.time - startTime >= 1) {
-            Renderer.material.SetFloat ("_Value", value);
+            spriteRenderer.material.SetFloat ("_Value", value);
             value = Time.time - startTime - 1;
         }
     }
     IEnumerator Start () {
         startTime = Time.time;
-        Renderer = GetComponent<SpriteRenderer>();
+        spriteRenderer = GetComponent<SpriteRenderer>();
         // Random.Range with int arguments excludes the upper bound, so every index in sprite is
         // valid.
         int randPart = Random.Range (0, sprite.Length); 
@@ -84,22 +84,22 @@ public class scrapScript : MonoBehaviour {
                 
                 switch (other.gameObject.GetComponent<PlayController>().playerInt) {
                     case 0:
-                        Renderer.color = Color.red;
+                        spriteRenderer.color = Color.red;
                         break;
                     case 1:
-                        Renderer.color = Color.blue;
+                        spriteRenderer.color = Color.blue;
                         break;
                     case 2:
-                        Renderer.color = Color.green;
+                        spriteRenderer.color = Color.green;
                         // In team mode players 2 and 3 take a lighter shade of the red and blue
                         // team colours.
                         if (controller.teams == true)
-                            Renderer.color = Color.Lerp(Color.red, Color.white, 0.5f);
+                            spriteRenderer.color = Color.Lerp(Color.red, Color.white, 0.5f);
                         break;
                     case 3:
-                        Renderer.color = Color.yellow;
+                        spriteRenderer.color = Color.yellow;
                         if (controller.teams == true)
-                            Renderer.color = Color.Lerp(Color.blue, Color.white, 0.5f);
+                            spriteRenderer.color = Color.Lerp(Color.blue, Color.white, 0.5f);
                         break;
                 }
                 
