@@ -78,10 +78,6 @@ public class GameController : MonoBehaviour
     private Canvas canvasTeam;
     private Canvas selectedCanvas;
     private Canvas etcCanvas;
-    /// <summary>
-    /// Health fill maps onto the upper half of the bar: fill = health / 200 + 0.5 at level 1, so 0
-    /// health gives 0.5 and 100 gives 1.0.
-    /// </summary>
     private Canvas pauseScreen;
     private Canvas trainingCanvas;
 
@@ -749,6 +745,10 @@ public class GameController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Health fill maps onto the upper half of the bar: fill = health / 200 + 0.5 at level 1, so 0
+    /// health gives 0.5 and 100 gives 1.0.
+    /// </summary>
     public void updateHealth(float playerHealth, int player, int level, bool hit)
     {
         // Restarting HealthWait holds the trailing bar still for half a second after each update,
