@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnvironmentDamage : MonoBehaviour {
 
-    int i;
+    int burstFrame;
 
     public float damage = 0.5f;
     bool on;
@@ -20,12 +20,12 @@ public class EnvironmentDamage : MonoBehaviour {
 	void Update () {
         // While damaging, the collider flips every frame for 60 frames, so it is live on alternate
         // frames. It then resets, and setting damaging again restarts the burst.
-        if (damaging && i < 60) {
-            i++;
+        if (damaging && burstFrame < 60) {
+            burstFrame++;
             on = !on;
             steam_Damage.GetComponent<Animator>().SetTrigger("damage");
         } else {
-            i = 0;
+            burstFrame = 0;
             damaging = false;
             on = false;
         }
