@@ -686,13 +686,13 @@ public class GameController : MonoBehaviour
         {
             // Above full health the spin speed is measured against 1.5 instead of 1: at 120
             // health, 50 + (1.5 - 1.2) * 100 = 80 degrees per second.
-            spinSpeed = ((50 + ((1.5f - percentage) * 100)));
+            spinSpeed = 50 + (1.5f - percentage) * 100;
         }
         else
         {
             // The holder spins faster as health drops: at 100 health it turns 50 degrees per
             // second, and at 0 it turns 150.
-            spinSpeed = ((50 + ((1 - percentage) * 100)));
+            spinSpeed = 50 + (1 - percentage) * 100;
         }
 
         barColor = new Color(Red, Green, 0, 1);
